@@ -33,15 +33,16 @@ namespace TELMEVO.IoT.Data.Core.Repositories
             DeviceTypes deviceType,
             bool isProcessed)
         {
-            // Keeps active readings whose CreatedOn lies inside the window, both ends included,
-            // and whose processed flag matches the request, then left-joins them to active asset
-            // mappings on device id. A reading whose device has no active mapping still appears,
-            // with AssetId null. A reading whose device has two active mappings appears twice,
-            // once per asset. Results come oldest first.
+            // Keeps active readings of the requested device type whose CreatedOn lies inside the
+            // window, both ends included, and whose processed flag matches the request, then
+            // left-joins them to active asset mappings on device id. A reading whose device has no
+            // active mapping still appears, with AssetId null. A reading whose device has two
+            // active mappings appears twice, once per asset. Results come oldest first.
             return await _databaseContext.IotDataRecords
                 .Where(iotData => iotData.CreatedOn >= fromDate
                                   && iotData.CreatedOn <= toDate
                                   && iotData.IsProcessed == isProcessed
+                                  && iotData.DeviceType == deviceType
                                   && iotData.Status == Status.Active)
                 .GroupJoin(
                     _databaseContext.AssetIotDevices.Where(assetMapping => assetMapping.Status == Status.Active),
