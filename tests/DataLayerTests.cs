@@ -77,11 +77,8 @@ public class DataLayerTests : IDisposable
 
     private UsageUnitsDBO AddUnit(int organisationId, string unit, Status status = Status.Active)
     {
-        var row = new UsageUnitsDBO { OrganisationId = organisationId, Unit = unit, Status = Status.Active };
+        var row = new UsageUnitsDBO { OrganisationId = organisationId, Unit = unit, Status = status };
         _databaseContext.UsageUnits.Add(row);
-        _databaseContext.SaveChanges();
-        // Status 0 is the CLR default, which EF Core leaves to the column default of 1 on insert.
-        row.Status = status;
         _databaseContext.SaveChanges();
         return row;
     }

@@ -5,6 +5,7 @@
  */
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
+using TELMEVO.IoT.Data.Core.Entities.Enums;
 using TELMEVO.IoT.Data.Core.Entities.Models;
 
 namespace TELMEVO.IoT.Data.Core.DataContext;
@@ -53,8 +54,9 @@ public class DatabaseContext : DbContext
             entity.Property(e => e.CreatedOn).HasDefaultValueSql("CURRENT_TIMESTAMP");
             // The database is expected to supply this value on both insert and update.
             entity.Property(e => e.ModifiedOn).ValueGeneratedOnAddOrUpdate();
-            // The database default of 1 is the value of Status.Active.
-            entity.Property(e => e.Status).HasDefaultValueSql("'1'");
+            // The database default of 1 is the value of Status.Active. With Active as the sentinel,
+            // EF Core still writes Inactive (0) on insert instead of leaving it to that default.
+            entity.Property(e => e.Status).HasDefaultValueSql("'1'").HasSentinel(Status.Active);
         });
         // Like assets_usage, this table is queryable but left out of migrations.
         modelBuilder.Entity<UsageUnitsDBO>().ToTable("usage_units", t => t.ExcludeFromMigrations());

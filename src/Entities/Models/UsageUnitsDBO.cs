@@ -31,7 +31,7 @@ public class UsageUnitsDBO
 
     [Required]
     [Column("status", TypeName = "TINYINT")]
-    public Status Status { get; set; }
+    public Status Status { get; set; } = Status.Active;
 
     [Column("created_on", TypeName = "DATETIME")]
     public DateTime CreatedOn { get; set; }
