@@ -37,9 +37,7 @@ public class UsageUnitsRepository : IUsageUnitsRepository
                 unit.Status == Status.Active);
 
         // Convert to dictionary for efficient lookup: OrganisationId -> Unit Id
-        var result = await usageUnits.ToDictionaryAsync(u => u.OrganisationId, u => u.Id)
+        return await usageUnits.ToDictionaryAsync(u => u.OrganisationId, u => u.Id)
             .ConfigureAwait(false);
-
-        return result;
     }
 }
